@@ -17,22 +17,19 @@ namespace Semestralka.Tests
     /// </summary>
     class Workspace : IDisposable
     {
-        public readonly string Folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+        readonly string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
         readonly string previous = Environment.CurrentDirectory;
 
         public Workspace(byte[] map)
         {
-            Directory.CreateDirectory(Folder);
-            Environment.CurrentDirectory = Folder;
-            if (map != null)
-            {
-                File.WriteAllBytes("mapa128x128.raw", map);
-            }
+            Directory.CreateDirectory(folder);
+            Environment.CurrentDirectory = folder;
+            File.WriteAllBytes("mapa128x128.raw", map);
             WriteTexture("textura.bmp", Color.Green);
             WriteTexture("sun.bmp", Color.Yellow);
         }
 
-        public static void WriteTexture(string name, Color color)
+        static void WriteTexture(string name, Color color)
         {
             using (Bitmap image = new Bitmap(4, 4))
             {
@@ -47,7 +44,7 @@ namespace Semestralka.Tests
         public void Dispose()
         {
             Environment.CurrentDirectory = previous;
-            Directory.Delete(Folder, true);
+            Directory.Delete(folder, true);
         }
     }
 
