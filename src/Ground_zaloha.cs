@@ -34,7 +34,7 @@ namespace Semestralka
 
                     if (j != size-1) ///Pokud to neni posledni prvek v radku
                     {
-                        if (i != size-1 || i != 0)
+                        if (i != 0)
                         {
                             index[length++] = (uint)(i * size + j);
                             index[length++] = (uint)(i * size + j + 1);
