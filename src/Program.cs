@@ -23,8 +23,7 @@ namespace Semestralka
             {
                 for (int i = 0; i < size; i++)
                 {
-                    // The row length is fixed at 128 whatever the value of size.
-                    pole[i] = new byte[128];
+                    pole[i] = new byte[size];
                     for (int j = 0; j < size; j++)
                     {
                         pole[i][j] = objReader.ReadByte();
