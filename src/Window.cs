@@ -174,7 +174,7 @@ namespace Semestralka
                 gl.Disable(gl.CULL_FACE);
                 gl.MatrixMode(gl.PROJECTION);
                 // The aspect ratio is taken from the client size at start-up only.
-                gl.LoadMatrixf(Matrix.Perspective(camAngleOfView, (float)ClientSize.Width / (float)ClientSize.Height, camNear, camFar));
+                gl.LoadMatrixf(Matrix.Perspective(camAngleOfView, (float)ClientSize.Width / ClientSize.Height, camNear, camFar));
                 gl.Enable(gl.TEXTURE_2D);
 
                 // Two texture names are generated, and LoadTextures takes a 1-based position into
@@ -548,15 +548,15 @@ namespace Semestralka
         {
             // The mouse's X across the window maps to a heading of 0-360 degrees, and its Y maps
             // to a pitch of -90 to 90 degrees.
-            azimuth = ((float)e.X / (float)this.Width) * 360; ///Meni azimuth v zavislosti na pohybu mysi
+            azimuth = ((float)e.X / this.Width) * 360; ///Meni azimuth v zavislosti na pohybu mysi
 
             if (!invertedMouse)
             {
-                zenith = (((float)e.Y / (float)this.Height) * 180) - 90; ///Meni zenith v zavislosti na pohybu mysi
+                zenith = (((float)e.Y / this.Height) * 180) - 90; ///Meni zenith v zavislosti na pohybu mysi
             }
             else
             {
-                zenith = (((float)e.Y / (float)this.Height) * -180) + 90; ///Meni zenith v zavislosti na pohybu mysi
+                zenith = (((float)e.Y / this.Height) * -180) + 90; ///Meni zenith v zavislosti na pohybu mysi
             }
             //omezeni strany na jeden okraj, aby nedoslo k otoceni o 360 stupnu
             if (e.X < 1)
